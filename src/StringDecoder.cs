@@ -1,0 +1,18 @@
+public class StringDecoder
+{
+	public StringDecoder()
+	{}
+	public static string Decode(string encoded)
+	{
+		int length = encoded.Length;
+		char[] decoded = new char[length];
+		for (int index = 0; index < decoded.Length; index++)
+		{
+			char current = encoded[index];
+			byte low = (byte)(current ^ length - index);
+			byte high = (byte)(current >> 8 ^ index);
+			decoded[index] = (char)(high << 8 | low);
+		}
+		return string.Intern(new string(decoded));
+	}
+}
