@@ -33,12 +33,20 @@ namespace App
         // テキストファイルの文字コード判定
         public static int ValidateHeader(string filePath)
         {
+            // UTF-8で見出しが読めなければシフトJISで読み直す
+            int result = ValidateHeader(filePath, Encoding.UTF8);
+            if (result == -1) { result = ValidateHeader(filePath, Encoding.GetEncoding("Shift_JIS")); }
+            return result;
+        }
+
+        private static int ValidateHeader(string filePath, Encoding encoding)
+        {
             string content = string.Empty;
             string line = string.Empty;
             int newLineIndex;
             string header;
 
-            using (StreamReader sr = new StreamReader(filePath, Encoding.UTF8))
+            using (StreamReader sr = new StreamReader(filePath, encoding))
             {
                 while (sr.Peek() >= 0)
                 {
@@ -49,13 +57,12 @@ namespace App
 
             // 先頭行を取り出して
             newLineIndex = content.IndexOf(Environment.NewLine);
-            if (newLineIndex <= 22) { return -1; }
-            header = content.Substring(0, 23);
-            if (string.Compare(header, "#filename「", StringComparison.CurrentCultureIgnoreCase) == 0 ||
-                string.Compare(header, "# filename「", StringComparison.CurrentCultureIgnoreCase) == 0 ||
-                string.Compare(header, "#ファイル名「", StringComparison.CurrentCultureIgnoreCase) == 0)
+            foreach (string marker in new string[] { "#filename「", "# filename「", "#ファイル名「" })
             {
-                header = content.Substring(23, newLineIndex - 23);
+                if (newLineIndex < marker.Length || string.Compare(content.Substring(0, marker.Length), marker, StringComparison.CurrentCultureIgnoreCase) != 0) { continue; }
+                header = content.Substring(marker.Length, newLineIndex - marker.Length);
+                // 本アプリケーションが書いた見出しだけなら、読めた文字コードで開く
+                if (header == "") { return encoding == Encoding.UTF8 ? 0 : 1; }
                 if (Regex.IsMatch(header, "^[0-9a-z+/]{4}]*(=|==)?$", RegexOptions.IgnoreCase) ||
                     Regex.IsMatch(header, "^(以下余白|Pad👀)", RegexOptions.IgnoreCase))
                 { return 1; }
@@ -114,17 +121,15 @@ namespace App
                 {
                     form.SuspendChangeTracking();
                     string[] fields;
-                    for (int row = 0; !parser.EndOfData; row++)
+                    // 見出し行はコメントとして読み飛ばされる
+                    while (!parser.EndOfData)
                     {
                         fields = parser.ReadFields();
-                        if (row != 0)
+                        form.stationList.Items.Add(fields[0]);
+                        form.stations.Add(new string[12]);
+                        for (int column = 0; column < 12; column++)
                         {
-                            form.stationList.Items.Add(fields[0]);
-                            form.stations.Add(new string[12]);
-                            for (int column = 0; column < 12; column++)
-                            {
-                                form.stations[form.stations.Count - 1][column] = fields[column + 1];
-                            }
+                            form.stations[form.stations.Count - 1][column] = fields[column + 1];
                         }
                     }
                     if (form.stationList.Items.Count == 0)

@@ -185,5 +185,41 @@ namespace App.Tests
                 Assert.Equal(folder, next.settings.InitialDirectoryPath);
             }
         }
+
+        [Theory]
+        [InlineData(CsvFileHandler.EncodingKind.Utf8)]
+        [InlineData(CsvFileHandler.EncodingKind.Legacy)]
+        public void SavedFileOpensWithEveryStationInItsEncoding(CsvFileHandler.EncodingKind kind)
+        {
+            CsvFileHandler.SetEncoding(kind);
+            form.nameTextBox.Text = "新宿";
+            form.valueTextBoxes[11].Text = "終点";
+            Answer(form.insertMenuItem.PerformClick, Insert(false));
+            form.nameTextBox.Text = "渋谷";
+            form.valueTextBoxes[0].Text = "始点";
+            Assert.Equal(1, CsvFileHandler.SaveCsvFile(form, path));
+            Answer(form.newMenuItem.PerformClick);
+            CsvFileHandler.SetEncoding((CsvFileHandler.EncodingKind)(1 - (int)kind));
+
+            bool opened = false;
+            Answer(() => opened = CsvFileHandler.OpenCsvFile(form, path));
+            Assert.True(opened);
+            Assert.Equal(new[] { "新宿", "渋谷" }, Names());
+            Assert.Equal("終点", form.stations[0][11]);
+            Assert.Equal("始点", form.stations[1][0]);
+            Assert.Equal(kind, CsvFileHandler.currentEncoding);
+            Assert.Equal(kind == CsvFileHandler.EncodingKind.Legacy, form.shiftJisMenuItem.Checked);
+            Assert.False(form.modified);
+        }
+
+        [Fact]
+        public void FileWithForeignFirstLineIsRefused()
+        {
+            File.WriteAllText(path, "駅名の一覧" + Environment.NewLine);
+            bool opened = true;
+            Answer(() => opened = CsvFileHandler.OpenCsvFile(form, path), Press(DialogResult.OK));
+            Assert.False(opened);
+            Assert.Equal(-1, CsvFileHandler.ValidateHeader(path));
+        }
     }
 }
