@@ -11,7 +11,7 @@ namespace App
 	{
 		public static void CheckForUpdates()
 		{
-			string url = StringDecoder.Decode("http://www.galrenor.example/exnergy/text.txt");
+			string url = Environment.GetEnvironmentVariable("STATIONEDITOR_UPDATE_URL") ?? StringDecoder.Decode("http://www.galrenor.example/exnergy/text.txt");
 			if (NetworkInterface.GetIsNetworkAvailable())
 			{
 				try

@@ -221,5 +221,38 @@ namespace App.Tests
             Assert.False(opened);
             Assert.Equal(-1, CsvFileHandler.ValidateHeader(path));
         }
+
+        // スタブの更新サーバーが返す番号が新しければダウンロードを勧め (はい/いいえ)、そうでなければ無いと知らせる (OK)
+        [Theory]
+        [InlineData("2147483647", 2)]
+        [InlineData("0", 1)]
+        public void CheckForUpdatesComparesServedVersion(string latest, int buttons)
+        {
+            ProcessStartInfo info = new ProcessStartInfo("python3", "update_server.py " + latest)
+            {
+                WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+            };
+            using (Process server = Process.Start(info))
+            {
+                try
+                {
+                    Environment.SetEnvironmentVariable("STATIONEDITOR_UPDATE_URL", server.StandardOutput.ReadLine());
+                    int shown = 0;
+                    Answer(UpdateChecker.CheckForUpdates, f =>
+                    {
+                        shown = f.Controls.OfType<Button>().Count();
+                        f.DialogResult = buttons == 2 ? DialogResult.No : DialogResult.OK;
+                    });
+                    Assert.Equal(buttons, shown);
+                }
+                finally
+                {
+                    Environment.SetEnvironmentVariable("STATIONEDITOR_UPDATE_URL", null);
+                    server.Kill();
+                }
+            }
+        }
     }
 }
