@@ -111,6 +111,7 @@ namespace App
                 encoding = Encoding.GetEncoding("Shift_JIS");
                 currentEncoding = EncodingKind.Legacy;
             }
+            bool opened = true;
             using (TextFieldParser parser = new TextFieldParser(filePath, encoding))
             {
                 parser.TextFieldType = FieldType.Delimited;
@@ -141,6 +142,7 @@ namespace App
                 catch (IndexOutOfRangeException)
                 {
                     form.ConfirmAndClearStations(true);
+                    opened = false;
                     MessageHelper.ShowError("csvファイルの列数が足りません。" + Environment.NewLine + "本アプリケーションが出力したcsvファイルを指定してください。");
                 }
                 finally
@@ -153,14 +155,15 @@ namespace App
 
                 // 開いたファイルにフォーカスを移す
                 form.stationList.Focus();
-                openedFilePath = filePath;
+                // 開けなかったファイルは、上書き保存されないように記憶しない
+                openedFilePath = opened ? filePath : "";
 
                 // タイトルバーのファイル名を更新する
                 form.RefreshTitle();
             }
 
             // 上手くいったらTrueを返す
-            return true;
+            return opened;
         }
 
 

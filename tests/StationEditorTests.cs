@@ -213,13 +213,21 @@ namespace App.Tests
         }
 
         [Fact]
-        public void FileWithForeignFirstLineIsRefused()
+        public void FileWithForeignFirstLineOrShortRowIsRefused()
         {
             File.WriteAllText(path, "駅名の一覧" + Environment.NewLine);
             bool opened = true;
             Answer(() => opened = CsvFileHandler.OpenCsvFile(form, path), Press(DialogResult.OK));
             Assert.False(opened);
             Assert.Equal(-1, CsvFileHandler.ValidateHeader(path));
+
+            // 列数が足りないファイルは開いたことにならず、上書き保存で消されない
+            string shortRow = "# filename「" + Environment.NewLine + "品川,1,2" + Environment.NewLine;
+            File.WriteAllText(path, shortRow);
+            Answer(() => opened = CsvFileHandler.OpenCsvFile(form, path), Press(DialogResult.OK));
+            Assert.False(opened);
+            Assert.Equal(0, CsvFileHandler.SaveCsvFile(form));
+            Assert.Equal(shortRow, File.ReadAllText(path));
         }
 
         // スタブの更新サーバーが返す番号が新しければダウンロードを勧め (はい/いいえ)、そうでなければ無いと知らせる (OK)
