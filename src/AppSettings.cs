@@ -44,10 +44,11 @@ namespace App
         public AppSettings LoadSettings(string strFilePath, AppSettings settings)
         {
             XmlSerializer serializer = new XmlSerializer(typeof(AppSettings));
-            FileStream fileStream = new FileStream(strFilePath, FileMode.Open);
-            XmlReader reader = XmlReader.Create(fileStream);
-            settings = (AppSettings)serializer.Deserialize(reader);
-            fileStream.Close();
+            using (FileStream fileStream = new FileStream(strFilePath, FileMode.Open))
+            {
+                XmlReader reader = XmlReader.Create(fileStream);
+                settings = (AppSettings)serializer.Deserialize(reader);
+            }
 
             return settings;
         }
@@ -62,9 +63,10 @@ namespace App
         public void SaveSettings(string strFilePath, AppSettings settings)
         {
             XmlSerializer serializer = new XmlSerializer(typeof(AppSettings));
-            FileStream fileStream = new FileStream(strFilePath, FileMode.Create);
-            serializer.Serialize(fileStream, settings);
-            fileStream.Close();
+            using (FileStream fileStream = new FileStream(strFilePath, FileMode.Create))
+            {
+                serializer.Serialize(fileStream, settings);
+            }
         }
     }
 }
