@@ -40,8 +40,7 @@ namespace App
 		{
 			if (disposing)
 			{
-				System.ComponentModel.IContainer container = components;
-				if (container != null)
+				if (components != null)
 				{
 					components.Dispose();
 				}

@@ -31,8 +31,7 @@ namespace App
 		{
 			if (disposing)
 			{
-				System.ComponentModel.IContainer container = components;
-				if (container != null)
+				if (components != null)
 				{
 					components.Dispose();
 				}

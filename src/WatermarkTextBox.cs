@@ -50,8 +50,7 @@ namespace App
 			}
 			finally
 			{
-				System.Drawing.Graphics disposable = graphics;
-				if (disposable != null)
+				if (graphics != null)
 				{
 					graphics.Dispose();
 				}

@@ -18,8 +18,7 @@ namespace App.Resources
 		{
 			get
 			{
-				System.Resources.ResourceManager current = resourceManager;
-				if (current == null)
+				if (resourceManager == null)
 				{
 					resourceManager = new System.Resources.ResourceManager(StringDecoder.Decode("GalrenorExplorer2.Browse.AboutBox"), typeof(ResourceStrings).Assembly);
 				}
