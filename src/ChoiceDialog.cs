@@ -7,7 +7,7 @@ namespace App
 	{
 		public StationEditorForm mainForm;
 		private System.ComponentModel.IContainer components = null;
-		private Button closeButton;
+		private Button okButton;
 		private Panel panel;
 		private Label messageLabel;
 		public RadioButton alternateOption;
@@ -16,7 +16,7 @@ namespace App
 		{
 			InitializeComponent();
 		}
-		private void CloseButton_Click(object sender, EventArgs e)
+		private void OkButton_Click(object sender, EventArgs e)
 		{
 			mainForm.AddStation();
 			DialogResult = DialogResult.OK;
@@ -40,23 +40,23 @@ namespace App
 		}
 		private void InitializeComponent()
 		{
-			closeButton = new Button();
+			okButton = new Button();
 			panel = new Panel();
 			messageLabel = new Label();
 			alternateOption = new RadioButton();
 			defaultOption = new RadioButton();
 			panel.SuspendLayout();
 			SuspendLayout();
-			closeButton.DialogResult = DialogResult.OK;
-			closeButton.FlatStyle = FlatStyle.System;
-			closeButton.Font = new Font(StringDecoder.Decode("ュㆧ㋨㎫"), 9f, FontStyle.Regular, GraphicsUnit.Point, 128);
-			closeButton.Location = new Point(265, 150);
-			closeButton.Name = StringDecoder.Decode("MŊ");
-			closeButton.Size = new Size(93, 25);
-			closeButton.TabIndex = 2;
-			closeButton.Text = StringDecoder.Decode("MŊ");
-			closeButton.UseVisualStyleBackColor = true;
-			closeButton.Click += new EventHandler(CloseButton_Click);
+			okButton.DialogResult = DialogResult.OK;
+			okButton.FlatStyle = FlatStyle.System;
+			okButton.Font = new Font(StringDecoder.Decode("ュㆧ㋨㎫"), 9f, FontStyle.Regular, GraphicsUnit.Point, 128);
+			okButton.Location = new Point(265, 150);
+			okButton.Name = StringDecoder.Decode("MŊ");
+			okButton.Size = new Size(93, 25);
+			okButton.TabIndex = 2;
+			okButton.Text = StringDecoder.Decode("MŊ");
+			okButton.UseVisualStyleBackColor = true;
+			okButton.Click += new EventHandler(OkButton_Click);
 			panel.BackColor = SystemColors.Window;
 			panel.Controls.Add(messageLabel);
 			panel.Controls.Add(alternateOption);
@@ -93,11 +93,11 @@ namespace App
 			defaultOption.TabStop = true;
 			defaultOption.Text = StringDecoder.Decode("\u30E2\u30FC\u30C9\u30EC\u30B9");
 			defaultOption.UseVisualStyleBackColor = true;
-			AcceptButton = closeButton;
+			AcceptButton = okButton;
 			base.AutoScaleMode = AutoScaleMode.None;
 			ClientSize = new Size(370, 187);
 			Controls.Add(panel);
-			Controls.Add(closeButton);
+			Controls.Add(okButton);
 			FormBorderStyle = FormBorderStyle.FixedDialog;
 			MaximizeBox = false;
 			MinimizeBox = false;
